@@ -33,9 +33,6 @@ public class DestructibleProjectile : MonoBehaviour {
 			if(OnHitExplosion)
 			{
 				var go = PathologicalGames.PoolManager.Pools["Explosions"].Spawn(OnHitExplosion.transform, transform.position, Quaternion.identity);
-				// When an explosion is set, the object is destroyed here, and then may also be
-				// despawned or destroyed again below.
-				Destroy(this.gameObject);
 			}
 			if(obj != null)
 				obj.ApplyDamage(DamageAmount);

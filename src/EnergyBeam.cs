@@ -3,7 +3,7 @@ using UnityEngine;
 public class EnergyBeam : MonoBehaviour
 {
     public float Cooldown;
-    public BeamFollowEnemy BeamPrefab;
+    public BeamFollow BeamPrefab;
     private float myTime = 0;
     private float cooldown = 0;
 
@@ -48,12 +48,12 @@ public class EnergyBeam : MonoBehaviour
     void Beam(Vector3 spawnPos, Transform target)
     {
         GameObject label = Instantiate(BeamPrefab.gameObject, spawnPos, Quaternion.identity) as GameObject;
-        BeamFollowEnemy follower = label.GetComponent<BeamFollowEnemy>();
+        BeamFollow follower = label.GetComponent<BeamFollow>();
         follower.StartPoint = spawnPos;
         // The int overloads exclude the max, so x is -5..4 and y is -1..0. z is a float in
         // -10..-5.
         follower.ControlPoint = new Vector3(Random.Range(-5, 5), Random.Range(-1, 1), Random.Range(-10f, -5f));
-        follower.EndPoint = target.position;
+        follower.EndPoint = target;
     }
 
     

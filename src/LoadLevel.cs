@@ -4,7 +4,7 @@ using UnityEngine;
 public class LoadLevel : MonoBehaviour {
 
 	// Use this for initialization
-	void start () {
+	void Start () {
         SceneManager.LoadScene("scene_01");
     }
 

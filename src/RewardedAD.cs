@@ -87,9 +87,8 @@ public class RewardedAD : MonoBehaviour
         // The cooldown starts after any result, including a skipped or failed ad.
         DateTime dateTime = DateTime.Now.Add(TimeSpan.FromSeconds(MinTimeInSecondsBetweenAds));
 
-        // This reads the stored value, but nothing is written back, so the new cooldown is kept in
-        // memory only.
-        string datastring = PlayerPrefs.GetString("AdTimer " + AdName, dateTime.ToString(FMT));
+        // Stored under the key Start reads, so the cooldown outlasts the scene.
+        PlayerPrefs.SetString("AdTimer " + AdName, dateTime.ToString(FMT));
 
         CurrentTime = dateTime;
 

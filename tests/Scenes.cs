@@ -1,0 +1,80 @@
+using System;
+using UnityEditor;
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Test helpers: a clean engine and game state, a scene run for some frames, and objects built
+/// the way the inspector would set them.
+/// </summary>
+public static class Scenes
+{
+    public static void Reset()
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+        Manager.Instance = null;
+        EnergyLevel.Instance = null;
+        ADManager.Instance = null;
+        GameSettings.TimelineToBePlayed = null;
+        GameSettings.CurrentSector = 0;
+        DifficultyFactor.UpdateDifficulty(new DifficultyLevel { DiffFactor = 1, DamageFactor = 1, EnemyHealthFactor = 1, ScoreFactor = 1, CashFactor = 1 });
+        UnityEngine.Random.InitState(1);
+    }
+
+    /// <summary>
+    /// Resets, adds one scene built by build, starts it and runs one frame.
+    /// </summary>
+    public static void Run(Action build)
+    {
+        Reset();
+        Engine.AddScene("level1", build);
+        Engine.Start();
+        Engine.Frame();
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+            Engine.Frame();
+    }
+
+    public static void Seconds(float s)
+    {
+        Frames((int)Math.Ceiling(s * 60));
+    }
+
+    public static T Add<T>(string name, Transform parent = null) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null)
+            go.transform.parent = parent;
+        return go.AddComponent<T>();
+    }
+
+    public static GameObject Prefab(GameObject go, string name)
+    {
+        return PrefabUtility.SaveAsPrefabAsset(go, "Assets/Resources/" + name + ".prefab");
+    }
+
+    public static void Listen(UnityEvent e, UnityAction call)
+    {
+        UnityEventTools.AddPersistentListener(e, call);
+    }
+
+    /// <summary>
+    /// An enemy prefab: a damagable root of the given health and points on layer 9.
+    /// </summary>
+    public static DamagableStructure Enemy(float health, int points)
+    {
+        DamagableStructure d = Add<DamagableStructure>("Enemy");
+        d.MainObject = d.transform;
+        d.isDamagable = true;
+        d.Health = health;
+        d.PointsOnKill = points;
+        d.gameObject.layer = 9;
+        d.gameObject.AddComponent<SphereCollider>().radius = 1;
+        return d;
+    }
+}
