@@ -8,7 +8,7 @@ using UnityEngine.Events;
 /// Test helpers: a clean engine and game state, a scene run for some frames, and objects built
 /// the way the inspector would set them.
 /// </summary>
-public static class Scenes
+public static class TestScene
 {
     public static void Reset()
     {
@@ -32,6 +32,48 @@ public static class Scenes
         Engine.AddScene("level1", build);
         Engine.Start();
         Engine.Frame();
+    }
+
+    /// <summary>
+    /// Resets, runs before (saved progress, say), and starts the example's game at its intro.
+    /// </summary>
+    public static void Game(Action before = null)
+    {
+        Reset();
+        if (before != null)
+            before();
+        Assets.Create();
+        Scenes.Add();
+        Engine.Start();
+        Engine.Frame();
+    }
+
+    /// <summary>
+    /// Loads a scene of the example's game by name and runs a frame in it.
+    /// </summary>
+    public static void Load(string scene)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Engine.Frame();
+        Engine.Frame();
+    }
+
+    public static T Find<T>(string name) where T : Component
+    {
+        foreach (T c in UnityEngine.Object.FindObjectsOfType<T>())
+            if (c.name == name)
+                return c;
+        return null;
+    }
+
+    public static void Click(string name)
+    {
+        Find<UnityEngine.UI.Button>(name).onClick.Invoke();
+    }
+
+    public static string Text(string name)
+    {
+        return Find<UnityEngine.UI.Text>(name).text;
     }
 
     public static void Frames(int n)
