@@ -119,4 +119,22 @@ public static class TestScene
         d.gameObject.AddComponent<SphereCollider>().radius = 1;
         return d;
     }
+
+    /// <summary>
+    /// A copy, made while the game runs, of an enemy prefab of the given health at pos.
+    /// </summary>
+    public static DamagableStructure Target(float health, Vector3 pos)
+    {
+        DamagableStructure enemy = Enemy(health, 0);
+        Prefab(enemy.gameObject, "Target");
+        return UnityEngine.Object.Instantiate(enemy, pos, Quaternion.identity);
+    }
+
+    /// <summary>
+    /// Holds the finger on the screen point over a world position.
+    /// </summary>
+    public static void TouchAt(Vector3 world)
+    {
+        Input.SetTouch(Camera.main.WorldToScreenPoint(world));
+    }
 }
