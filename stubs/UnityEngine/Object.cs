@@ -433,6 +433,8 @@ namespace UnityEngine
 
         public Vector3 up { get { return rotation * Vector3.up; } }
 
+        public int childCount { get { return children.Count; } }
+
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         /// <summary>
