@@ -12,7 +12,6 @@ public static class Assets
     public const int EnemyLayer = 9;
     public const int PlayerShotLayer = 10;
     public const int EnemyShotLayer = 11;
-    public const int ShipLayer = 12;
     public const int PickupLayer = 13;
 
     public static Sprite Empty, Iron, Copper, Silver, Gold;
@@ -21,13 +20,11 @@ public static class Assets
     public static void Create()
     {
         Physics.IgnoreLayerCollision(PlayerShotLayer, ShieldLayer);
-        Physics.IgnoreLayerCollision(PlayerShotLayer, ShipLayer);
         Physics.IgnoreLayerCollision(PlayerShotLayer, PlayerShotLayer);
         Physics.IgnoreLayerCollision(PlayerShotLayer, EnemyShotLayer);
         Physics.IgnoreLayerCollision(PlayerShotLayer, PickupLayer);
         Physics.IgnoreLayerCollision(EnemyShotLayer, EnemyLayer);
         Physics.IgnoreLayerCollision(EnemyShotLayer, EnemyShotLayer);
-        Physics.IgnoreLayerCollision(EnemyShotLayer, ShipLayer);
         Physics.IgnoreLayerCollision(EnemyShotLayer, PickupLayer);
 
         Empty = Build.Sprite("StarEmpty");

@@ -13,13 +13,11 @@ public static partial class Scenes
         GameObject root = Build.Object("Player");
         GameObject ship = Build.Object("Ship", root.transform, 0, 0, -4);
         ship.tag = "Player";
-        ship.layer = Assets.ShipLayer;
+        ship.layer = Assets.ShieldLayer;
         ship.AddComponent<Rigidbody>();
-        Build.Sphere(ship, 0.6f, false);
+        Build.Sphere(ship, 1.5f, false);
 
-        Shield shield = Build.Add<Shield>("Shield", ship.transform);
-        shield.gameObject.layer = Assets.ShieldLayer;
-        Build.Sphere(shield.gameObject, 1.5f, false);
+        Shield shield = ship.AddComponent<Shield>();
         shield.Upgrades = new[] { new Shield.Upgrade() };
         shield.ExplosionEffect = Assets.ShipExplosion;
         shield.ShieldUIScript = Build.Picture("ShieldBar", hud, Build.Sprite("Shield")).gameObject.AddComponent<ShieldUI>();
