@@ -47,22 +47,17 @@ namespace UnityEngine
         public float startWidth = 1f;
         public float endWidth = 1f;
         public float widthMultiplier = 1f;
-        readonly Vector3[] positions = new Vector3[2];
+        Vector3[] positions = new Vector3[2];
 
         public void SetPosition(int index, Vector3 position)
         {
             positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index)
-        {
-            return positions[index];
-        }
     }
 
-    public enum LightType { Spot, Directional, Point, Area }
+    public enum LightType { Spot, Directional, Point }
 
-    public enum LightShadows { None, Hard, Soft }
+    public enum LightShadows { None, Soft }
 
     public class Light : Behaviour
     {
@@ -75,11 +70,11 @@ namespace UnityEngine
     {
         public float volume = 1f;
 
-        public bool isPlaying { get; private set; }
-
+        /// <summary>
+        /// Nothing is played.
+        /// </summary>
         public void Play()
         {
-            isPlaying = true;
         }
     }
 

@@ -126,10 +126,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -287,18 +283,11 @@ namespace UnityEngine
         {
             return owner.CompareTag(tag);
         }
-
-        public void SendMessage(string methodName)
-        {
-            owner.SendMessage(methodName);
-        }
     }
 
     public class Behaviour : Component
     {
         public bool enabled = true;
-
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -528,11 +517,6 @@ namespace UnityEngine
             Vector3 dir = worldPosition - position;
             if (dir != Vector3.zero)
                 rotation = Quaternion.LookRotation(dir, worldUp);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
         }
     }
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Impulse, VelocityChange }
 
     public class Rigidbody : Component
     {
@@ -26,21 +26,17 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Mass is 1, so an impulse and a velocity change are the same.
+        /// Mass is 1, so an impulse and a velocity change are the same; the game uses no other mode.
         /// </summary>
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange)
-                velocity += force;
-            else
-                velocity += force * Time.fixedDeltaTime;
+            velocity += force;
         }
     }
 
     public class Collider : Component
     {
         public bool isTrigger;
-        public bool enabled = true;
     }
 
     public class SphereCollider : Collider
@@ -71,8 +67,6 @@ namespace UnityEngine
     {
         public Transform transform;
         public float distance;
-        public Vector3 point;
-        public Collider collider;
     }
 
     public struct Ray
@@ -124,13 +118,9 @@ namespace UnityEngine
         static readonly HashSet<int> ignored = new HashSet<int>();
         static HashSet<Tuple<SphereCollider, SphereCollider>> touching = new HashSet<Tuple<SphereCollider, SphereCollider>>();
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            int key = Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2);
-            if (ignore)
-                ignored.Add(key);
-            else
-                ignored.Remove(key);
+            ignored.Add(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2));
         }
 
         static bool Ignored(int layer1, int layer2)
@@ -144,7 +134,7 @@ namespace UnityEngine
             foreach (GameObject go in Engine.objects)
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components)
-                        if (c is SphereCollider s && s.enabled)
+                        if (c is SphereCollider s)
                             found.Add(s);
             return found;
         }
@@ -223,7 +213,7 @@ namespace UnityEngine
                 if (t < 0f || t > maxDistance || t >= best)
                     continue;
                 best = t;
-                hitInfo = new RaycastHit { transform = s.transform, distance = t, point = origin + dir * t, collider = s };
+                hitInfo = new RaycastHit { transform = s.transform, distance = t };
             }
             return hitInfo.transform != null;
         }
