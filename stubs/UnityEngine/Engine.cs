@@ -402,7 +402,7 @@ namespace UnityEngine
                 t.position = pose.Item1;
                 t.rotation = pose.Item2;
             }
-            else if (parent == null)
+            else if (parent == null || worldPositionStays)
             {
                 t.position = source.transform.position;
                 t.rotation = source.transform.rotation;

@@ -373,7 +373,7 @@ namespace UnityEngine
             set { localPos = value; }
         }
 
-        public Quaternion localRotation
+        internal Quaternion localRotation
         {
             get { return localRot; }
             set { localRot = value; }
@@ -409,7 +409,7 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
         }
@@ -424,7 +424,7 @@ namespace UnityEngine
 
         public int childCount { get { return children.Count; } }
 
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+        internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         /// <summary>
         /// Setting it keeps the world pose.
@@ -459,20 +459,20 @@ namespace UnityEngine
             return b == 0f ? 0f : a / b;
         }
 
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             Vector3 p = localPos + localRot * Vector3.Scale(localScl, point);
             return parentTransform == null ? p : parentTransform.TransformPoint(p);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 p = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
             Vector3 v = Quaternion.Inverse(localRot) * (p - localPos);
             return new Vector3(Divide(v.x, localScl.x), Divide(v.y, localScl.y), Divide(v.z, localScl.z));
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
+        internal Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
         }
