@@ -129,7 +129,8 @@ public static class Assets
         cannon.Projectile = EnemyShot;
         cannon.SpawnPoint = Build.Object("Muzzle", go.transform, 0, 0, -1.5f).transform;
         cannon.SpawnRotation = Cannon.Rotations.RotateTowardsPlayer;
-        cannon.Reload = 2;
+        cannon.Reload = 3;
+        cannon.Damage = 5;
         cannon.ShotSpeed = 8;
         cannon.Loop = false;
 
