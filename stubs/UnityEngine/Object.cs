@@ -45,9 +45,12 @@ namespace UnityEngine
             return !IsNull(o);
         }
 
+        /// <summary>
+        /// The same object; collections keep telling destroyed objects apart.
+        /// </summary>
         public override bool Equals(object other)
         {
-            return other is Object o ? this == o : other == null && destroyed;
+            return ReferenceEquals(this, other);
         }
 
         public override int GetHashCode()
