@@ -132,7 +132,6 @@ public static class Assets
         cannon.Reload = 3;
         cannon.Damage = 5;
         cannon.ShotSpeed = 8;
-        cannon.Loop = false;
 
         SimpleMove move = go.AddComponent<SimpleMove>();
         move.InitializeOnSpawn = true;

@@ -116,6 +116,7 @@ public static partial class Scenes
         droneGun3.Drone1Center = drones.Droid1;
         droneGun3.Drone2Center = drones.Droid2;
         droneGun3.Factor = 10;
+        droneGun3.FireRate = 0;
         droneGun3.AffectedLayers = 1 << Assets.EnemyLayer;
         droneGun3.Upgrades = new[] { new WeaponDrone3.Upgrade { MinDamage = 0.2f, MaxDamage = 2, Width = 0.2f, Distance = 30 } };
         droneGun3.LaserDrone1 = Lightning("Drone1Beam", drones.Droid1);

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The Unity player's part: builds the assets and scenes, loads scene 0, then turns each typed
-/// line into frames, touches, key presses and clicks until quit or the end of input.
+/// line into frames, touches, key presses, axes and clicks until quit or the end of input.
 /// </summary>
 public static class Program
 {
@@ -65,6 +65,9 @@ public static class Program
                     Console.WriteLine("no dropdown " + words[1]);
                 else
                     dropdown.value = option;
+                return true;
+            case "axis" when words.Length == 3 && float.TryParse(words[2], out float value):
+                Input.SetAxis(words[1], value);
                 return true;
             case "show":
                 Show();

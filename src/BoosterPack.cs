@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class BoosterPack : MonoBehaviour
 {
+    [System.Serializable]
     public class Upgrade
     {
         public Transform Add;

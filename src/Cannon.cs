@@ -38,7 +38,7 @@ public class Cannon : EnemyWeaponBase
         }
 
         if (ShotAtStart)
-            InvokeRepeating("Shot", Reload, Reload);
+            Invoke("Shot", Reload);
     }
 
     public override void Shot()

@@ -21,6 +21,7 @@ public class DestroyAfter : MonoBehaviour
         {
             GameObject obj = Instantiate(ExplosionEffectWhenDestroyed, transform.position, Quaternion.identity) as GameObject;
         }
+        OnDestroyEvent.Invoke();
         Destroy(gameObject);
     }
 }

@@ -184,7 +184,8 @@ public class Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds to the active profile's cash each call; calling it twice in one run pays twice.
+    /// Adds to the active profile's cash each call; after a game over, which pays, the sector phases
+    /// do not call it again.
     /// </summary>
     void CalculateCash()
     {
@@ -225,8 +226,11 @@ public class Manager : MonoBehaviour
         // Listeners run before cash and score are computed, so any UI they show sees last run's
         // CashEarned.
         if (OnGameOverPlayerFinishedSectorPhase1 != null) OnGameOverPlayerFinishedSectorPhase1.Invoke();
-        CalculateCash();
-        SaveScore();
+        if (!GameOver)
+        {
+            CalculateCash();
+            SaveScore();
+        }
         // The ad is shown only once the level is left through LoadLevel.
         showAd = true;
     }
@@ -259,8 +263,11 @@ public class Manager : MonoBehaviour
             
         }
         if (OnGameOverPlayerFinishedSectorPhase2 != null) OnGameOverPlayerFinishedSectorPhase2.Invoke();
-        CalculateCash();
-        SaveScore();
+        if (!GameOver)
+        {
+            CalculateCash();
+            SaveScore();
+        }
         showAd = true;
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The ship's guns: fires the selected weapon and its drone weapon while the screen is touched, and
-/// takes weapon and drone pickups.
+/// takes weapon, drone and booster pickups.
 /// </summary>
 public class WeaponSystem : MonoBehaviour
 {
@@ -55,6 +55,9 @@ public class WeaponSystem : MonoBehaviour
         Drone.SetDronesPosition(Weapons[index].DronePosition);
     }
 
+    /// <summary>
+    /// Takes a weapon, drone or booster pickup and destroys it; BoosterPack applies the boost.
+    /// </summary>
     public void TriggerEnter(Collider other)
     {
         GameObject pickup = other.gameObject;
@@ -66,7 +69,7 @@ public class WeaponSystem : MonoBehaviour
             SelectWeapon(2);
         else if (pickup.CompareTag("PickupDrone"))
             Drone.Add();
-        else
+        else if (!pickup.CompareTag("PickupBooster"))
             return;
 
         Destroy(pickup);

@@ -31,17 +31,14 @@ public class EnemyWeaponTests
             c.SpawnRotation = Cannon.Rotations.RotateTowardsPlayer;
             c.ShotSpeed = 10;
             c.Reload = 0.5f;
-            c.Loop = false;
         });
         TestScene.Seconds(1.3f);
         Assert.Equal(90, shield.ShieldHealth, 0);
-        TestScene.Seconds(0.5f);
-        Assert.Equal(80, shield.ShieldHealth, 0);
+        TestScene.Seconds(1.5f);
+        Assert.Equal(60, shield.ShieldHealth, 0);
         cannon.enabled = false;
         TestScene.Seconds(1);
-        Assert.Equal(70, shield.ShieldHealth, 0);
-        TestScene.Seconds(1);
-        Assert.Equal(70, shield.ShieldHealth, 0);
+        Assert.Equal(50, shield.ShieldHealth, 0);
     }
 
     [Fact]

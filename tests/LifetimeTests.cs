@@ -28,12 +28,16 @@ public class LifetimeTests
             after.ExplosionEffectWhenDestroyed = boom;
             TestScene.Prefab(pooled, "Mine");
         });
+        int destroyedEvents = 0;
+        timed.OnDestroyEvent.AddListener(() => destroyedEvents++);
         Transform mine = PoolManager.Pools["Enemy"].Spawn(pooled, Vector3.zero, Quaternion.identity);
         TestScene.Seconds(0.6f);
         Assert.True(sparks == null);
         Assert.True(timed != null);
+        Assert.Equal(0, destroyedEvents);
         TestScene.Seconds(0.5f);
         Assert.True(timed == null);
+        Assert.Equal(1, destroyedEvents);
         Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "Boom(Clone)");
         Assert.True(mine.gameObject.activeSelf);
         TestScene.Seconds(1);

@@ -54,7 +54,7 @@ public class SectorEndTests
     }
 
     [Fact]
-    public void GameOverSavesTheRunAndRestartPlaysAgain()
+    public void GameOverSavesTheRunOnceAndRestartPlaysAgain()
     {
         TestScene.Game();
         TestScene.Load("menu");
@@ -69,6 +69,9 @@ public class SectorEndTests
         Assert.Equal(50f, PlayerPrefs.GetFloat("level1_0_0score0"));
         Assert.Equal("50", TestScene.Text("FinalScore"));
         Assert.Equal(1f, Time.timeScale);
+        TestScene.Frames(1230);
+        Assert.Equal(50, new Profile(0).Cash);
+        Assert.Equal(50f, PlayerPrefs.GetFloat("level1_0_0score0"));
 
         TestScene.Click("Restart");
         TestScene.Frames(1);

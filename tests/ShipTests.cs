@@ -71,16 +71,22 @@ public class ShipTests
         AnimateThrusters thrusters = null;
         Transform background = null;
         Rigidbody camBody = null;
+        GameObject pickup = null;
         TestScene.Run(() =>
         {
             booster = TestScene.Add<BoosterPack>("Ship");
             booster.tag = "Player";
-            booster.gameObject.AddComponent<Rigidbody>().velocity = new Vector3(0, 0, 3);
+            booster.gameObject.AddComponent<Rigidbody>();
             booster.gameObject.AddComponent<SphereCollider>();
             booster.playerControl = booster.gameObject.AddComponent<PlayerController>();
             booster.playerControl.enabled = false;
+            booster.playerControl.WeaponSystem = booster.gameObject.AddComponent<WeaponSystem>();
+            booster.playerControl.WeaponSystem.enabled = false;
             booster.Upgrades = new[] { new BoosterPack.Upgrade { Speed = 1 }, new BoosterPack.Upgrade { Speed = 900 } };
-            GameObject pickup = new GameObject("Booster");
+            TestScene.Prefab(booster.gameObject, "Ship");
+            booster = Object.Instantiate(booster);
+            booster.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 3);
+            pickup = new GameObject("Booster");
             pickup.tag = "PickupBooster";
             pickup.AddComponent<SphereCollider>().isTrigger = true;
             pickup.transform.position = new Vector3(0, 0, 2);
@@ -105,6 +111,7 @@ public class ShipTests
         TestScene.Frames(60);
 
         Assert.Equal(900, booster.playerControl.Speed);
+        Assert.True(pickup == null);
         Assert.True(thrusters.Thrusters[0].target.localScale.z > 1.5f);
         Assert.True(thrusters.Thrusters[0].flickerEffect.mat.GetColor("_TintColor").r > 0);
         Assert.InRange(camBody.position.x, 1.9f, 2.1f);
