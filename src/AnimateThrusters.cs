@@ -32,7 +32,8 @@ public class AnimateThrusters : MonoBehaviour
         for (int i = 0; i < Thrusters.Length; i++)
         {
             // The starting scale is the rest target when the ship is not moving along Z.
-            Thrusters[i].origScale = Thrusters[i].target.localScale;
+            if (Thrusters[i].target)
+                Thrusters[i].origScale = Thrusters[i].target.localScale;
         }
 
         rigid = GetComponent<Rigidbody>();

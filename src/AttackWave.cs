@@ -34,7 +34,7 @@ public class AttackWave {
             // and the wave never clears.
             if (DestroyedStructures == Structures.Count)
             {
-                if(OnWholeWaveCleared.GetPersistentEventCount() > 0)
+                if(OnWholeWaveCleared != null)
                     OnWholeWaveCleared.Invoke();
 
                 WholeWaveDestroyed = true;

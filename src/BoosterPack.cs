@@ -16,7 +16,7 @@ public class BoosterPack : MonoBehaviour
         {
             return upgradeLevel;
         }
-        // The setter clamps to 0 through 6, but OnUpgrade bypasses it.
+        // The setter clamps to 0 through 6.
         set { upgradeLevel = Mathf.Clamp(value, 0, 6); }
     }
 
@@ -33,9 +33,8 @@ public class BoosterPack : MonoBehaviour
 
     void OnUpgrade()
     {
-        // Increments the field directly without a clamp, so Upgrades needs more entries than
-        // pickups received or this throws.
-        upgradeLevel += 1;
+        // Entry 0 is the starting speed; once the last entry is reached, further pickups keep it.
+        UpgradeLevel = Mathf.Clamp(upgradeLevel + 1, 0, Upgrades.Length - 1);
         playerControl.Speed = Upgrades[upgradeLevel].Speed;
     }
 }

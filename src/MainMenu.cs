@@ -81,11 +81,11 @@ public class MainMenu : MonoBehaviour
         }
         
         CurLevel++;
+        CurSector = 0;
         // Difficulty restarts at 0, then climbs as far as the medal rules allow.
         CurDiff = 0;
 
         while (TrySelectNextDiff()) ;
-        CurSector = 0;
 
         UpdateLevel();
     }
@@ -94,7 +94,10 @@ public class MainMenu : MonoBehaviour
     {
         // At level 0 nothing moves, but difficulty is still recomputed.
         if(CurLevel > 0)
-        CurLevel--;
+        {
+            CurLevel--;
+            CurSector = 0;
+        }
 
         CurDiff = 0;
         while (TrySelectNextDiff()) ;

@@ -194,8 +194,7 @@ public class Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike phase 2 this runs in test scenes too, still writing PlayerPrefs flags and profile
-    /// points.
+    /// Unlike phase 2 this runs in test scenes too, but there it awards no points and no cash.
     /// </summary>
     public void OnFinishedSectorPhase1()
     {
@@ -203,7 +202,7 @@ public class Manager : MonoBehaviour
         completeSector = 1;
         // The completion point is skipped after death and when this sector was already completed
         // before.
-        if (!GameOver && PlayerPrefs.GetInt(CreateKey("finishedLevel"), 0) != 1)
+        if (!GameOver && !IsTestScene && PlayerPrefs.GetInt(CreateKey("finishedLevel"), 0) != 1)
         {
             PlayerPrefs.SetInt(CreateKey("finishedLevel"), 1);
             GameSettings.GetCurrentActiveProfile().Points += 1;
@@ -214,7 +213,7 @@ public class Manager : MonoBehaviour
         if (!TookDamage)
         {
             noDamage = 1;
-            if (PlayerPrefs.GetInt(CreateKey("tookDamage"), 0) != 1)
+            if (!IsTestScene && PlayerPrefs.GetInt(CreateKey("tookDamage"), 0) != 1)
             {
                 PlayerPrefs.SetInt(CreateKey("tookDamage"), 1);
                 GameSettings.GetCurrentActiveProfile().Points += 1;
@@ -226,7 +225,7 @@ public class Manager : MonoBehaviour
         // Listeners run before cash and score are computed, so any UI they show sees last run's
         // CashEarned.
         if (OnGameOverPlayerFinishedSectorPhase1 != null) OnGameOverPlayerFinishedSectorPhase1.Invoke();
-        if (!GameOver)
+        if (!GameOver && !IsTestScene)
         {
             CalculateCash();
             SaveScore();

@@ -11,16 +11,17 @@ public class Muzzle : MonoBehaviour
 	private bool Blinking;
 
 	/// <summary>
-	/// A blink already running is not restarted; an inactive object never starts the coroutine and
-	/// stays marked as blinking.
+	/// A blink already running is not restarted; an inactive object does not blink.
 	/// </summary>
 	public void Blink()
 	{
 		if (!Blinking)
 		{
-			Blinking = true;
 			if (gameObject.activeInHierarchy)
+			{
+				Blinking = true;
 				StartCoroutine("BlinkMethod");
+			}
 		}
 	}
 

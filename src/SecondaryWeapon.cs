@@ -55,9 +55,8 @@ public class SecondaryWeapon : MonoBehaviour
     {
         LockMode = Mode.Auto;
         LeftShots = MaxShots;
-        // Read before the profile level is applied, so the first recharge uses level 0's interval.
-        chargeTime = Upgrades[UpgradeLevel].OneShotPer;
         UpgradeLevel = GameSettings.GetCurrentActiveProfile().PlayerSecWeaponUpgrade;
+        chargeTime = Upgrades[UpgradeLevel].OneShotPer;
     }
 
     void Update()

@@ -11,7 +11,7 @@ public class SettingsMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// These values overwrite GameSettings on every Awake of this menu.
+    /// Stored in GameSettings by Awake until the player has chosen a resolution scale and quality.
     /// </summary>
     public int resolutionScale = 2;
     public int gameQuality = 1;
@@ -23,8 +23,8 @@ public class SettingsMenu : MonoBehaviour
     public UIImageIndicatorPair ScreenResolutionSelectedImagesUI;
 
     void Awake(){
-        GameSettings.ResolutionScale = resolutionScale;
-        GameSettings.GameQuality = gameQuality;
+        GameSettings.ResolutionScale = PlayerPrefs.GetInt("ResolutionScale", resolutionScale);
+        GameSettings.GameQuality = PlayerPrefs.GetInt("GameQuality", gameQuality);
         // Labels show the engine's current quality level name.
         GraphicSettingsUI.text = QualitySettings.names[QualitySettings.GetQualityLevel()];
         SwitchUIControlMethod(GameSettings.ControlMethod, PlayerControlImagesUI);

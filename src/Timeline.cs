@@ -101,9 +101,8 @@ public class Timeline : MonoBehaviour {
     {
         TimelineEvent myEvent = Events[currentEvent];
 
-        // Only persistent (inspector-assigned) listeners cause the invoke. Listeners added at
-        // runtime alone are skipped.
-        if (myEvent.OnStarted.GetPersistentEventCount() > 0)
+        // Listeners set in the inspector and those added at runtime are both invoked.
+        if (myEvent.OnStarted != null)
         {
             myEvent.OnStarted.Invoke();
         }

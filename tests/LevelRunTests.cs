@@ -47,7 +47,7 @@ public class LevelRunTests
     public void EventsRunInOrderUnderTheirParentAtThisDifficulty()
     {
         Timeline timeline = null;
-        int cleared = 0;
+        int cleared = 0, started = 0;
         TestScene.Run(() =>
         {
             GameSettings.DifficultyState = 1;
@@ -65,6 +65,7 @@ public class LevelRunTests
             timeline.Events[3].Stopped = true;
             timeline.Events[3].Execute = true;
             TestScene.Listen(timeline.Events[0].OnWholeWaveDestroyed, () => cleared++);
+            timeline.Events[0].OnStarted.AddListener(() => started++);
             TestScene.Add<Manager>("Manager");
         });
 
@@ -76,6 +77,7 @@ public class LevelRunTests
         TestScene.Seconds(1.1f);
         DamagableStructure[] first = Object.FindObjectsOfType<DamagableStructure>();
         Assert.Single(first);
+        Assert.Equal(1, started);
         Assert.Equal(new Vector3(0, 0, 10), first[0].transform.position);
         TestScene.Seconds(0.5f);
         first[0].ApplyDamage(10);
@@ -102,7 +104,7 @@ public class LevelRunTests
         });
         int cleared = 0;
         AttackWave wave = new AttackWave { OnWholeWaveCleared = new UnityEvent() };
-        TestScene.Listen(wave.OnWholeWaveCleared, () => cleared++);
+        wave.OnWholeWaveCleared.AddListener(() => cleared++);
         wave.AddStructure(a);
         wave.AddStructure(b);
         a.ApplyDamage(1);
@@ -114,13 +116,17 @@ public class LevelRunTests
         late.ApplyDamage(1);
         Assert.Equal(1, cleared);
         Assert.Equal(3, wave.DestroyedStructures);
+
+        AttackWave unheard = new AttackWave();
+        unheard.SpawnEnded();
+        Assert.True(unheard.WholeWaveDestroyed);
     }
 
     [Fact]
     public void TheTimelinesEndFinishesTheSectorThroughItsHelpers()
     {
         EventActivator activator = null;
-        int activated = 0;
+        int activated = 0, finished = 0;
         TestScene.Run(() =>
         {
             Timeline timeline = TestScene.Add<Timeline>("Timeline");
@@ -131,7 +137,7 @@ public class LevelRunTests
             activator = timeline.gameObject.AddComponent<EventActivator>();
             activator.ToReach = 2;
             TestScene.Listen(activator.OnActivation, () => activated++);
-            TestScene.Add<Manager>("Manager");
+            TestScene.Listen(TestScene.Add<Manager>("Manager").OnGameOverPlayerFinishedSectorPhase1, () => finished++);
         });
         activator.Add();
         Assert.Equal(0, activated);
@@ -142,8 +148,8 @@ public class LevelRunTests
         Assert.Equal(2, activated);
 
         TestScene.Seconds(1.9f);
-        Assert.False(Manager.Instance.GotPointForCompleteingLevel);
+        Assert.Equal(0, finished);
         TestScene.Seconds(0.2f);
-        Assert.True(Manager.Instance.GotPointForCompleteingLevel);
+        Assert.Equal(1, finished);
     }
 }

@@ -47,6 +47,15 @@ public class MenuTests
         Assert.Equal("level1", TestScene.Text("Level"));
         TestScene.Click("NextSector");
         Assert.Equal("Sector 2", TestScene.Text("Sector"));
+        TestScene.Click("NextLevel");
+        Assert.Equal("level2", TestScene.Text("Level"));
+        Assert.Equal("Sector 1", TestScene.Text("Sector"));
+        GameLevel level2 = TestScene.Find<MainMenu>("MainMenu").LevelM.Levels[1];
+        level2.LevelSectors = new[] { level2.LevelSectors[0], new Sector { SectorName = "Sector 2", PointsTillUnlocked = 4 } };
+        TestScene.Click("NextSector");
+        TestScene.Click("PrevLevel");
+        Assert.Equal("level1", TestScene.Text("Level"));
+        Assert.Equal("Sector 1", TestScene.Text("Sector"));
 
         Open(1);
         Assert.Equal("level1", TestScene.Text("Level"));

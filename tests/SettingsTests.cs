@@ -34,6 +34,14 @@ public class SettingsTests
         TestScene.Load("settings");
         Assert.NotNull(TestScene.Find<UnityEngine.UI.Text>("DragControlSelected"));
         Assert.Equal("DISABLED", TestScene.Text("CameraFx"));
+        Assert.Equal(3, GameSettings.ResolutionScale);
+        Assert.NotNull(TestScene.Find<UnityEngine.UI.Text>("Resolution3Selected"));
+
+        TestScene.Click("QualityUp");
+        TestScene.Load("menu");
+        TestScene.Load("settings");
+        Assert.Equal(2, GameSettings.GameQuality);
+        Assert.Equal("Medium", TestScene.Text("Quality"));
     }
 
     [Fact]

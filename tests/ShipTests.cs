@@ -71,7 +71,7 @@ public class ShipTests
         AnimateThrusters thrusters = null;
         Transform background = null;
         Rigidbody camBody = null;
-        GameObject pickup = null;
+        GameObject pickup = null, extra = null;
         TestScene.Run(() =>
         {
             booster = TestScene.Add<BoosterPack>("Ship");
@@ -90,10 +90,11 @@ public class ShipTests
             pickup.tag = "PickupBooster";
             pickup.AddComponent<SphereCollider>().isTrigger = true;
             pickup.transform.position = new Vector3(0, 0, 2);
+            extra = Object.Instantiate(pickup, new Vector3(0, 0, 2.5f), Quaternion.identity);
 
             thrusters = booster.gameObject.AddComponent<AnimateThrusters>();
             Transform flame = new GameObject("Flame").transform;
-            thrusters.Thrusters = new[] { new AnimateThrusters.Thruster { target = flame, maxScale = new Vector3(1, 1, 3), scaleSpeed = 1, flickerEffect = new AnimateThrusters.Flicker { mat = new Material(), maxColor = Color.white, flickerFactor = 1 } } };
+            thrusters.Thrusters = new[] { new AnimateThrusters.Thruster { target = flame, maxScale = new Vector3(1, 1, 3), scaleSpeed = 1, flickerEffect = new AnimateThrusters.Flicker { mat = new Material(), maxColor = Color.white, flickerFactor = 1 } }, new AnimateThrusters.Thruster { flickerEffect = new AnimateThrusters.Flicker() } };
 
             CameraMovement camMove = TestScene.Add<CameraMovement>("Camera");
             camBody = camMove.gameObject.AddComponent<Rigidbody>();
@@ -111,7 +112,8 @@ public class ShipTests
         TestScene.Frames(60);
 
         Assert.Equal(900, booster.playerControl.Speed);
-        Assert.True(pickup == null);
+        Assert.Equal(1, booster.UpgradeLevel);
+        Assert.True(pickup == null && extra == null);
         Assert.True(thrusters.Thrusters[0].target.localScale.z > 1.5f);
         Assert.True(thrusters.Thrusters[0].flickerEffect.mat.GetColor("_TintColor").r > 0);
         Assert.InRange(camBody.position.x, 1.9f, 2.1f);
