@@ -28,8 +28,6 @@ public class AttackWave {
         // still to come.
         if (!WholeWaveDestroyed && WaveSpawningEnded)
         {
-            int NumberOfStructures = Structures.Count;
-
             // This is an exact match, so an extra destroyed event pushes the count past the total
             // and the wave never clears.
             if (DestroyedStructures == Structures.Count)

@@ -56,7 +56,7 @@ public class BeamFollow : MonoBehaviour {
             if (SpawnOnHit)
             {
                 // Requires an "Explosions" pool to exist.
-                Transform Exp = PathologicalGames.PoolManager.Pools["Explosions"].Spawn(SpawnOnHit.transform, transform.position, Quaternion.identity);
+                PathologicalGames.PoolManager.Pools["Explosions"].Spawn(SpawnOnHit.transform, transform.position, Quaternion.identity);
             }
         }
     }

@@ -78,11 +78,11 @@ public class DamagableStructure : MonoBehaviour, IDamagable
                 if (ExplosionEffect)
                 {
                     // Needs a pool named Explosions registered in PoolManager.
-                    Transform t = PoolManager.Pools["Explosions"].Spawn(ExplosionEffect.transform, transform.position, Quaternion.identity);
+                    PoolManager.Pools["Explosions"].Spawn(ExplosionEffect.transform, transform.position, Quaternion.identity);
                 }
                 if (DropPodSpawn)
                 {
-                    GameObject obj = Instantiate(DropPodSpawn, transform.position, Quaternion.identity) as GameObject;
+                    Instantiate(DropPodSpawn, transform.position, Quaternion.identity);
                 }
 
                 // PointsOnKill is added as-is, without DifficultyFactor scaling.

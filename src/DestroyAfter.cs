@@ -19,7 +19,7 @@ public class DestroyAfter : MonoBehaviour
     {
         if (ExplosionEffectWhenDestroyed)
         {
-            GameObject obj = Instantiate(ExplosionEffectWhenDestroyed, transform.position, Quaternion.identity) as GameObject;
+            Instantiate(ExplosionEffectWhenDestroyed, transform.position, Quaternion.identity);
         }
         OnDestroyEvent.Invoke();
         Destroy(gameObject);

@@ -32,7 +32,7 @@ public class DestructibleProjectile : MonoBehaviour {
 			IDamagable obj = other.GetComponent<IDamagable>();
 			if(OnHitExplosion)
 			{
-				var go = PathologicalGames.PoolManager.Pools["Explosions"].Spawn(OnHitExplosion.transform, transform.position, Quaternion.identity);
+				PathologicalGames.PoolManager.Pools["Explosions"].Spawn(OnHitExplosion.transform, transform.position, Quaternion.identity);
 			}
 			if(obj != null)
 				obj.ApplyDamage(DamageAmount);

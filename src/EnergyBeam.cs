@@ -47,7 +47,7 @@ public class EnergyBeam : MonoBehaviour
 
     void Beam(Vector3 spawnPos, Transform target)
     {
-        GameObject label = Instantiate(BeamPrefab.gameObject, spawnPos, Quaternion.identity) as GameObject;
+        GameObject label = Instantiate(BeamPrefab.gameObject, spawnPos, Quaternion.identity);
         BeamFollow follower = label.GetComponent<BeamFollow>();
         follower.StartPoint = spawnPos;
         // The int overloads exclude the max, so x is -5..4 and y is -1..0. z is a float in

@@ -21,7 +21,7 @@ public class GameStatistic : MonoBehaviour {
 		CashUI.text = m.GetCash().ToString();
 		// Gives a truncated percentage; 7 of 9 killed shows 77. A maxEnemyAmount of 0 gives NaN or
 		// infinity, which the int cast does not handle cleanly.
-		KillRatio.text = ((int)((float)m.EnemiesKilled/(float)m.maxEnemyAmount*100.0f)).ToString();
+		KillRatio.text = ((int)((float)m.EnemiesKilled/m.maxEnemyAmount*100.0f)).ToString();
 		EnemiesDestroyed.text = m.EnemiesKilled.ToString();
 
 		// offset counts only the medals actually earned, but id stays fixed per medal type.

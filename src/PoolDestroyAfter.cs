@@ -26,7 +26,7 @@ public class PoolDestroyAfter : MonoBehaviour {
         
         if (ExplosionEffectWhenDestroyed)
         {
-            Transform Obj = PathologicalGames.PoolManager.Pools["Explosions"].Spawn(ExplosionEffectWhenDestroyed.transform, transform.position, Quaternion.identity);
+            PathologicalGames.PoolManager.Pools["Explosions"].Spawn(ExplosionEffectWhenDestroyed.transform, transform.position, Quaternion.identity);
         }
 
         // Prefers despawning the main object, then this transform, and destroys outright only when

@@ -32,7 +32,7 @@ public class Projectile : MonoBehaviour {
         var damageable = other.GetComponent<IDamagable>();
         if (OnHitExplosion)
         {
-            var poolTransform = PoolManager.Pools["Explosions"].Spawn(OnHitExplosion.transform, this.transform.position, Quaternion.identity);
+            PoolManager.Pools["Explosions"].Spawn(OnHitExplosion.transform, this.transform.position, Quaternion.identity);
         }
 
 

@@ -137,8 +137,6 @@ public class SecondaryWeapon : MonoBehaviour
 
     public void Fire(Transform locked)
     {
-        var upgrade = Upgrades[upgradeLevel];
-
         if (locked)
         {
             Beam(this.transform.position, locked);

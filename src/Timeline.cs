@@ -111,8 +111,7 @@ public class Timeline : MonoBehaviour {
         // events.
         if(myEvent.OnWholeWaveDestroyed != null)
         {
-            AttackWave wave = new AttackWave();
-            myEvent.AttackWaveReference = wave;
+            myEvent.AttackWaveReference = new AttackWave();
             myEvent.AttackWaveReference.OnWholeWaveCleared = myEvent.OnWholeWaveDestroyed;
         }
 
@@ -129,7 +128,7 @@ public class Timeline : MonoBehaviour {
                 break;
             }
 
-            GameObject go = Instantiate(myEvent.ObjectsToSpawn[i], Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(myEvent.ObjectsToSpawn[i], Vector3.zero, Quaternion.identity);
             Transform trans = go.transform;
 
             if(ObjectsParent != null)

@@ -132,13 +132,11 @@ public class WeaponDrone3 : Weapon
         RaycastHit hit;
 
         var dronePosition1 = Drone1Center.position;
-        var destination = new Vector3(0, 0, upgrade.Distance);
 
         // The ray always points along world forward, not the drone's facing, and reaches no
         // further than the upgrade's Distance.
         if (Physics.Raycast(dronePosition1, Vector3.forward, out hit, upgrade.Distance, AffectedLayers))
         {
-            destination.z = hit.distance;
             // Switching to a new target restarts the build-up so held damage never carries over.
             if (DamageAppliedToDrone1 == null || DamageAppliedToDrone1 != hit.transform)
             {
@@ -178,12 +176,10 @@ public class WeaponDrone3 : Weapon
         RaycastHit hit;
 
         var dronePosition2 = Drone2Center.position;
-        var destination = new Vector3(0, 0, upgrade.Distance);
 
 
         if (Physics.Raycast(dronePosition2, Vector3.forward, out hit, upgrade.Distance, AffectedLayers))
         {
-            destination.z = hit.distance;
             if (DamageAppliedToDrone2 == null || DamageAppliedToDrone2 != hit.transform)
             {
                 drone2time = upgrade.MinDamage;

@@ -65,10 +65,8 @@ public class WeaponPlayer3 : Weapon
         EventSent = true;
         Upgrade upgrade = Upgrades[UpgradeLevel];
         RaycastHit hit;
-        var destination = new Vector3(0, 0, upgrade.Distance);
         if (Physics.Raycast(this.transform.position, Vector3.forward, out hit, upgrade.Distance, AffectedLayers))
         {
-            destination.z = hit.distance;
             if (DamageAppliedTo == null || DamageAppliedTo != hit.transform)
             {
                 // A new target restarts hold time from MinDamage, so damage builds again from the
