@@ -47,8 +47,8 @@ public class EnergyBeam : MonoBehaviour
 
     void Beam(Vector3 spawnPos, Transform target)
     {
-        GameObject label = Instantiate(BeamPrefab.gameObject, spawnPos, Quaternion.identity);
-        BeamFollow follower = label.GetComponent<BeamFollow>();
+        GameObject beam = Instantiate(BeamPrefab.gameObject, spawnPos, Quaternion.identity);
+        BeamFollow follower = beam.GetComponent<BeamFollow>();
         follower.StartPoint = spawnPos;
         // The int overloads exclude the max, so x is -5..4 and y is -1..0. z is a float in
         // -10..-5.

@@ -130,11 +130,11 @@ public class Laser : EnemyWeaponBase
         // Warning frames track and ramp but never deal damage.
         if(!warningShot && DamageAppliedTo != null)
         {
-            IDamagable damage = DamageAppliedTo.GetComponent<IDamagable>();
+            IDamagable damagable = DamageAppliedTo.GetComponent<IDamagable>();
 
-            if(damage != null)
+            if(damagable != null)
             {
-                damage.ApplyDamage(CurrentDamage);
+                damagable.ApplyDamage(CurrentDamage);
             }
         }
     }

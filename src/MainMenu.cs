@@ -26,11 +26,11 @@ public class MainMenu : MonoBehaviour
     //0=I,1=C,2=S,3=G
     int CurDiff = 0;
 
-    int scores;
+    int points;
     
     void Start()
     {
-        scores = GameSettings.GetCurrentActiveProfile().Points;
+        points = GameSettings.GetCurrentActiveProfile().Points;
 
         
         // Walks levels in order and stops at the first one the points can't unlock, so a locked
@@ -39,7 +39,7 @@ public class MainMenu : MonoBehaviour
         int level = 0;
         while (level + 1 < LevelM.Levels.Length)
         {
-            if (scores - LevelM.Levels[level + 1].PointsTillUnlocked >= 0)
+            if (points - LevelM.Levels[level + 1].PointsTillUnlocked >= 0)
             {
                 level += 1;
             }
@@ -51,7 +51,7 @@ public class MainMenu : MonoBehaviour
         int sector = 0;
         while(sector + 1 < LevelM.Levels[level].LevelSectors.Length)
         {
-            if (scores - LevelM.Levels[level].LevelSectors[sector+1].PointsTillUnlocked >= 0)
+            if (points - LevelM.Levels[level].LevelSectors[sector+1].PointsTillUnlocked >= 0)
             {
                 sector +=1;
             }
@@ -75,7 +75,7 @@ public class MainMenu : MonoBehaviour
         }
 
 
-        if (LevelM.Levels[CurLevel+1].PointsTillUnlocked > scores)
+        if (LevelM.Levels[CurLevel+1].PointsTillUnlocked > points)
         {
             return;
         }
@@ -112,7 +112,7 @@ public class MainMenu : MonoBehaviour
         {
             return;
         }
-        if (LevelM.Levels[CurLevel].LevelSectors[CurSector+1].PointsTillUnlocked > scores)
+        if (LevelM.Levels[CurLevel].LevelSectors[CurSector+1].PointsTillUnlocked > points)
         {
             return;
         }

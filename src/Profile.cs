@@ -134,14 +134,14 @@ public class Profile {
     /// Sums the four stored mission results for one sector and difficulty, and a missing result
     /// adds 0. level must be a valid index into Levels.
     /// </summary>
-    public int NumberOfPoints(GameObject lmPrefab, int level, int sceneID, int diffLevel)
+    public int NumberOfPoints(GameObject lmPrefab, int level, int sector, int diffLevel)
     {
         var allLevels = lmPrefab.GetComponent<LevelsManager>().Levels;
         var points = 0;
-        points += PlayerPrefs.GetInt(allLevels[level].GetSceneName + "_" + sceneID + "_" + diffLevel + "halfKilled" + ID);
-        points += PlayerPrefs.GetInt(allLevels[level].GetSceneName + "_" + sceneID + "_" + diffLevel + "allKilled" + ID);
-        points += PlayerPrefs.GetInt(allLevels[level].GetSceneName + "_" + sceneID + "_" + diffLevel + "finishedLevel" + ID);
-        points += PlayerPrefs.GetInt(allLevels[level].GetSceneName + "_" + sceneID + "_" + diffLevel + "tookDamage" + ID);
+        points += PlayerPrefs.GetInt(allLevels[level].GetSceneName + "_" + sector + "_" + diffLevel + "halfKilled" + ID);
+        points += PlayerPrefs.GetInt(allLevels[level].GetSceneName + "_" + sector + "_" + diffLevel + "allKilled" + ID);
+        points += PlayerPrefs.GetInt(allLevels[level].GetSceneName + "_" + sector + "_" + diffLevel + "finishedLevel" + ID);
+        points += PlayerPrefs.GetInt(allLevels[level].GetSceneName + "_" + sector + "_" + diffLevel + "tookDamage" + ID);
         return points;
     }
 
@@ -167,7 +167,6 @@ public class Profile {
     public float GetAllScores(GameObject lmPrefab)
     {
         var res = 0f;
-        var points = Points;
         var lm = lmPrefab.GetComponent<LevelsManager>();
         var AllLevels = lm.Levels;
         for (int i = 0; i < AllLevels.Length; i++)
@@ -177,9 +176,9 @@ public class Profile {
         return res;
     }
 
-    public float GetScoreForSector(LevelsManager lmPrefab, int level, int sector, int diff)
+    public float GetScoreForSector(LevelsManager lm, int level, int sector, int diff)
     {
-        var allLevels = lmPrefab.Levels;
+        var allLevels = lm.Levels;
         // This key uses the scene name in lower case, and a missing score reads as 0.
         return PlayerPrefs.GetFloat(allLevels[level].GetSceneName.ToLower() + "_" + sector + "_" + diff + "score" + ID);
     }

@@ -80,17 +80,17 @@ public class WeaponDrone2 : Weapon {
 
 	void Spawn(Transform t, bool? left, int drone)
 	{
-        var aAngle = 0.0f;
-        var aAngleR = 0.0f;
+        var leftAngle = 0.0f;
+        var rightAngle = 0.0f;
 
         if (drone == 1)
         {
-            aAngle = LeftAngleDrone1;
-            aAngleR = RightAngleDrone1;
+            leftAngle = LeftAngleDrone1;
+            rightAngle = RightAngleDrone1;
         }
         else if(drone == 2) {
-            aAngle = LeftAngleDrone2;
-            aAngleR = RightAngleDrone2;
+            leftAngle = LeftAngleDrone2;
+            rightAngle = RightAngleDrone2;
         }
 
         Transform Proj1 = PathologicalGames.PoolManager.Pools["Projectiles"].Spawn(Projectile, t.position, Quaternion.identity);
@@ -103,24 +103,24 @@ public class WeaponDrone2 : Weapon {
         {    
             var newRotation = Proj1.transform.localEulerAngles;
             // Left shots yaw negatively and right shots positively.
-            newRotation.y = -aAngle;
+            newRotation.y = -leftAngle;
             Proj1.transform.localEulerAngles = newRotation;
 
-            ForceVec = Quaternion.Euler(0, -aAngle, 0)*Vector3.forward;
+            ForceVec = Quaternion.Euler(0, -leftAngle, 0)*Vector3.forward;
 
 			// Each extra shot on a side fans out by a further Angle; with Angle 10 the successive
 			// left yaws are -10, -20 and so on, before offset.
-			aAngle += Angle;
+			leftAngle += Angle;
         }
         else if (left == false)
         {
             var newRotation = Proj1.transform.localEulerAngles;
-            newRotation.y = aAngleR;
+            newRotation.y = rightAngle;
             Proj1.transform.localEulerAngles = newRotation;
 
-            ForceVec = Quaternion.Euler(0, aAngleR, 0) * Vector3.forward;
+            ForceVec = Quaternion.Euler(0, rightAngle, 0) * Vector3.forward;
 
-			aAngleR += Angle;
+			rightAngle += Angle;
 		}
 
        
@@ -133,13 +133,13 @@ public class WeaponDrone2 : Weapon {
         // The fanned angles are saved per drone; Shot resets them on every volley.
         if (drone == 1)
         {
-            LeftAngleDrone1 = aAngle;
-            RightAngleDrone1 = aAngleR;
+            LeftAngleDrone1 = leftAngle;
+            RightAngleDrone1 = rightAngle;
         }
         else if (drone == 2)
         {
-            LeftAngleDrone2 = aAngle;
-            RightAngleDrone2 = aAngleR;
+            LeftAngleDrone2 = leftAngle;
+            RightAngleDrone2 = rightAngle;
         }
     }
 }

@@ -41,9 +41,9 @@ public class WeaponPlayer2 : Weapon
         // on the left and 10, 20, 30 on the right.
         var valueL = Angle;
         var valueR = Angle;
-        var upgrades = Upgrades[maxUpgradeLevel];
-        var lefts = upgrades.LeftMuzzles;
-        var rights = upgrades.RightMuzzles;
+        var topUpgrade = Upgrades[maxUpgradeLevel];
+        var lefts = topUpgrade.LeftMuzzles;
+        var rights = topUpgrade.RightMuzzles;
         for (var i = 0; i < lefts.Length; i++)
         {
             var currentL = lefts[i].transform.localEulerAngles;
