@@ -34,7 +34,7 @@ public class Profiles : MonoBehaviour
     void Awake()
     {
         ProfilesArray = new Profile[3];
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < ProfilesArray.Length; i++)
         {
             ProfilesArray[i] = new Profile(i);
 
@@ -60,7 +60,7 @@ public class Profiles : MonoBehaviour
 
     public void UpdateProfiles()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < ProfilesArray.Length; i++)
         {
             ProfileNamesUI[i].text = ProfilesArray[i].Name;
             ProfileScoreUI[i].text = "Score " + ProfilesArray[i].GetAllScores(LevelManagerPrefab);
@@ -74,7 +74,7 @@ public class Profiles : MonoBehaviour
     /// </summary>
     void Update()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < ProfilesArray.Length; i++)
         {
             ProfilesArray[i].Name = ProfileNamesUI[i].text;
             RefreshAvatars(i);
