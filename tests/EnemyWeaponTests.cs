@@ -141,11 +141,10 @@ public class EnemyWeaponTests
     [Fact]
     public void ADestructibleProjectileHitsOnlyThePlayerLayerAndGoesBackToItsPool()
     {
-        DestructibleProjectile missile = null;
         TestScene.Game();
         TestScene.Load("level1");
         shield = Object.FindObjectOfType<Shield>();
-        missile = TestScene.Add<DestructibleProjectile>("Missile");
+        DestructibleProjectile missile = TestScene.Add<DestructibleProjectile>("Missile");
         missile.DamageAmount = 12;
         missile.OnHitExplosion = Assets.Explosion;
         missile.gameObject.AddComponent<SphereCollider>().isTrigger = true;
